@@ -1,4 +1,3 @@
-using fenvilin.Ingenico.Mode;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

@@ -6,7 +6,6 @@ using System.Web.Script.Serialization;
 using System.Collections.Generic;
 using System.Text;
 using System.Net.Http;
-using fenvilin.Ingenico.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Lib_GMPSmartDLL_Utility;
