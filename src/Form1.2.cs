@@ -211,7 +211,7 @@ namespace fenvilin.Ingenico
                                     // Otherwise the old handle stays active.
                                     if (ret == GMPSmartDLL.GMP_OK)
                                     {
-                                        ACTIVE_TRX_HANDLE = 0;
+                                        DeleteTrxHandles(CurrentInterface, transactionHandle);
                                     }
                                 }
                                 DisplayTransaction(stTicket, false);

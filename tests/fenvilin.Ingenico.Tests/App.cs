@@ -196,7 +196,14 @@ namespace fenvilin.Ingenico.Tests
             return f =>
             {
                 fill?.Invoke((TForm)f);
-                f.DialogResult = DialogResult.OK;
+                if (f.AcceptButton != null)
+                {
+                    f.AcceptButton.PerformClick();
+                }
+                else
+                {
+                    f.DialogResult = DialogResult.OK;
+                }
             };
         }
 
