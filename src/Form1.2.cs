@@ -611,7 +611,7 @@ namespace fenvilin.Ingenico
                             if (itemList.Count > 20 && (i == 21 || i == 41 || i == 61 || i == 81 || i == 101))
                             {
                                 ProcessBatchCommand(serialNumber);
-                                m_listBatchCommand.Clear();
+                                m_listBatchCommand.Items.Clear();
                             }
                         }
                     }

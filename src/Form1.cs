@@ -242,7 +242,7 @@ namespace fenvilin.Ingenico
                                                 {
                                                     IsPrintPlugHeader = true;
                                                 }
-                                                m_listBatchCommand.Clear();
+                                                m_listBatchCommand.Items.Clear();
                                             }
                                             if (IsPrintPlugHeader)
                                             {
