@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace fenvilin.Ingenico.Tests
+{
+    [Collection("app")]
+    public class TableTests
+    {
+        readonly App app;
+
+        public TableTests(App app)
+        {
+            this.app = app;
+        }
+
+        static string[] Rows(ListView list)
+        {
+            return list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+        }
+
+        static string[] Rows(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+        }
+
+        /// <summary>Opens a table dialog, reads its rows and closes it.</summary>
+        string[] DialogRows<TForm>(string item, Func<TForm, string[]> read) where TForm : Form
+        {
+            string[] rows = null;
+            app.Click(item, f =>
+            {
+                rows = read((TForm)f);
+                f.Close();
+            });
+            return rows;
+        }
+
+        [Fact]
+        public void TaxAndDepartmentsFillTheListAndTheGrid()
+        {
+            app.Click("m_TaxAndDeptMenuItem");
+
+            var taxes = app.Ui(() => Rows(app.Get<ListView>("m_listTax")));
+            var departments = app.Ui(() => Rows(app.Get<DataGridView>("dataGridView1")));
+            Assert.Equal(new[] { "0|%0.00", "1|%1.00", "2|%10.00", "3|%20.00" }, taxes);
+            Assert.Equal(12, departments.Length);
+            Assert.Equal("1|KISIM 1|1|0|949|0|False", departments[0]);
+            Assert.Equal("0|KISIM 4|1|0|949|0|False", departments[3]);
+        }
+
+        [Fact]
+        public void CashierTableListsTheDeviceCashiers()
+        {
+            var rows = DialogRows<CashierForm>("m_cashierTableMenuItem", f => Rows(f.listView1));
+
+            Assert.Equal(new[] { "1|KASIYER 1", "2|KASIYER 2", "3|YONETICI" }, rows);
+        }
+
+        [Fact]
+        public void CurrencyTableListsTheProfilesAndTheirRates()
+        {
+            var rows = DialogRows<CurrencyProfileForm>("m_currencyTableMenuItem", f => Rows(f.listView1));
+
+            Assert.Equal(2, rows.Length);
+            Assert.Matches(@"^TL\|\*?\|TL 1.00$", rows[0]);
+            Assert.Matches(@"^DOVIZ\|\*?\|TL 1.00, USD 42.00, EUR 49.00$", rows[1]);
+            Assert.Single(rows, r => r.Contains("|*|"));
+        }
+
+        [Fact]
+        public void TransactionsShowTheOpenTicketUntilItIsVoided()
+        {
+            long mark = App.PaperMark();
+            bool batch = Form1.batchMode;
+            // The window's live path (as the gateway's invoice takes it): start, then the header.
+            app.Ui(() =>
+            {
+                Form1.batchMode = false;
+                app.Form.HandleAc();
+                app.Form.FisBaligiYazdir();
+                Form1.batchMode = batch;
+            });
+            try
+            {
+                var open = DialogRows<DBForm>("m_transactionsMenuItem", f => Rows(f.dataGridView1));
+
+                Assert.Single(open);
+                Assert.Matches("^1\\|" + Form1.ACTIVE_TRX_HANDLE + "\\|False\\|[0-9A-F]{48}$", open[0]);
+                Assert.DoesNotContain(new string('0', 48), open[0]);
+            }
+            finally
+            {
+                app.Ui(() => app.Form.OnBnClickedButtonVoidAll());
+            }
+
+            Assert.Empty(DialogRows<DBForm>("m_transactionsMenuItem", f => Rows(f.dataGridView1)));
+            Assert.Contains("*** FIS IPTAL ***", App.PaperSince(mark));
+        }
+    }
+}
