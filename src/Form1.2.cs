@@ -279,7 +279,7 @@ namespace fenvilin.Ingenico
             // must not change.
             lvItem.SubItems.Add(ByteArrayToString(BUFFER, bufferLen + 6));
             lvItem.SubItems.Add("...");
-            m_listBatchCommand.Items.Add(lvItem);
+            Invoke(new Action(() => m_listBatchCommand.Items.Add(lvItem)));
         }
         public static void StringToByteArray(string s, byte[] Out_byteArr, ref int Out_byteArrLen)
         {
@@ -611,7 +611,7 @@ namespace fenvilin.Ingenico
                             if (itemList.Count > 20 && (i == 21 || i == 41 || i == 61 || i == 81 || i == 101))
                             {
                                 ProcessBatchCommand(serialNumber);
-                                m_listBatchCommand.Items.Clear();
+                                Invoke(new Action(() => m_listBatchCommand.Items.Clear()));
                             }
                         }
                     }

@@ -112,6 +112,7 @@ namespace fenvilin.Ingenico
                     {
                         Socket handler = listener.Accept();
                         new Thread(delegate (object ox) {
+                            String data = "";
                             while (true)
                             {
                                 try
@@ -242,7 +243,7 @@ namespace fenvilin.Ingenico
                                                 {
                                                     IsPrintPlugHeader = true;
                                                 }
-                                                m_listBatchCommand.Items.Clear();
+                                                Invoke(new Action(() => m_listBatchCommand.Items.Clear()));
                                             }
                                             if (IsPrintPlugHeader)
                                             {
