@@ -77,8 +77,14 @@ namespace fenvilin.Ingenico.Tests
             Thread.Sleep(300);
         }
 
+        /// <summary>
+        /// Closes the window on its own thread, so that its tray icon and balloon are let go while the
+        /// message loop still runs: left to the finalizer at exit, Mono's tray icon writes to the closed
+        /// loop's socket and the run ends with an unhandled exception.
+        /// </summary>
         public void Dispose()
         {
+            Ui(() => Form.Close());
         }
 
         /// <summary>Runs code on the UI thread.</summary>

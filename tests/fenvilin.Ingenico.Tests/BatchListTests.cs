@@ -112,13 +112,22 @@ namespace fenvilin.Ingenico.Tests
             }
         }
 
-        /// <summary>Mono's file dialog form: types the file name and presses Save/Open.</summary>
+        /// <summary>
+        /// Mono's file dialog form: goes to the file's folder, types the file name and presses Save/Open.
+        /// The dialog opens in the folder of its last use (~/.mono/mwf_config), or on the virtual desktop
+        /// (~/Desktop) where that folder is gone; pressing Save/Open in a folder that does not exist shows
+        /// a message box first, which the harness cannot answer from inside this answer (the run hangs), so
+        /// the folder is chosen before the name is typed.
+        /// </summary>
         static Action<Form> FileDialog(string path)
         {
             const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             return form =>
             {
                 object dialog = form.GetType().GetField("owner", Any).GetValue(form);
+                object view = typeof(FileDialog).GetField("mwfFileView", Any).GetValue(dialog);
+                view.GetType().GetMethod("ChangeDirectory", Any, null, new[] { typeof(object), typeof(string) }, null)
+                    .Invoke(view, new object[] { null, Path.GetDirectoryName(path) });
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
                 ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
             };
