@@ -211,7 +211,7 @@ namespace fenvilin.Ingenico
                                     // Otherwise the old handle stays active.
                                     if (ret == GMPSmartDLL.GMP_OK)
                                     {
-                                        DeleteTrxHandles(CurrentInterface, transactionHandle);
+                                        ACTIVE_TRX_HANDLE = 0;
                                     }
                                 }
                                 DisplayTransaction(stTicket, false);

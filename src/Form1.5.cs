@@ -202,7 +202,7 @@ namespace fenvilin.Ingenico
                                             stPaymentRequest.typeOfPayment = 8;
                                             stPaymentRequest.payAmountCurrencyCode = u16AmountTransactionCurrencyCode;
                                             stPaymentRequest.payAmount = amountToPay;
-                                            stPaymentRequest.bankBkmId = paf.pstPaymentApplicationInfoSelected.u16BKMId;
+                                            stPaymentRequest.bankBkmId = paf.pstLoyaltyServiceInfoSelected.u16AppId;
                                         }
                                         else if (paf.pstPaymentApplicationInfoSelected.AppType == 10)
                                         {
@@ -223,7 +223,7 @@ namespace fenvilin.Ingenico
                                             stPaymentRequest.typeOfPayment = payTypeForm.m_paymentType;
                                             stPaymentRequest.payAmountCurrencyCode = u16AmountTransactionCurrencyCode;
                                             stPaymentRequest.payAmount = amountToPay;
-                                            stPaymentRequest.bankBkmId = paf.pstPaymentApplicationInfoSelected.u16BKMId;
+                                            stPaymentRequest.bankBkmId = paf.pstLoyaltyServiceInfoSelected.u16AppId;
                                         }
 
                                         // Every VAS refund call gets a timeout of 2 * 60 * 1000 =

@@ -16,8 +16,16 @@ namespace fenvilin.Ingenico
         public static bool batchMode;
         /// <summary>Receipt limit in lira, read from the device at start.</summary>
         public static decimal limit;
-        /// <summary>The handle of the open transaction, 0 when none is open.</summary>
-        public static ulong ACTIVE_TRX_HANDLE;
+        private static ulong activeTrxHandle;
+        /// <summary>
+        /// The handle of the open transaction, 0 when none is open. Wherever it is set, trxHandles
+        /// follows it (the row of CurrentInterface).
+        /// </summary>
+        public static ulong ACTIVE_TRX_HANDLE
+        {
+            get { return activeTrxHandle; }
+            set { instance.AddTrxHandles(CurrentInterface, value, instance.isBackground); }
+        }
         /// <summary>Open transactions, one row per interface. DBForm shows it.</summary>
         public static DataTable trxHandles = CreateTrxHandleTable();
 
@@ -80,11 +88,11 @@ namespace fenvilin.Ingenico
         }
 
         /// <summary>
-        /// Makes hTrx the open transaction. A zero handle (a failed start) leaves no row.
+        /// Makes hTrx the open transaction. A zero handle (a failed start or a close) leaves no row.
         /// </summary>
         public void AddTrxHandles(uint hInt, ulong hTrx, bool background)
         {
-            ACTIVE_TRX_HANDLE = hTrx;
+            activeTrxHandle = hTrx;
             RemoveTrxHandleRow(hInt);
             if (hTrx != 0)
             {
@@ -95,8 +103,7 @@ namespace fenvilin.Ingenico
 
         public void DeleteTrxHandles(uint hInt, ulong hTrx)
         {
-            ACTIVE_TRX_HANDLE = 0;
-            RemoveTrxHandleRow(hInt);
+            AddTrxHandles(hInt, 0, false);
         }
 
         private static void RemoveTrxHandleRow(uint hInt)

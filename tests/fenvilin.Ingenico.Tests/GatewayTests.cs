@@ -12,7 +12,7 @@ namespace fenvilin.Ingenico.Tests
             this.app = app;
         }
 
-        const string Items = "\"OrderList\":[" +
+        internal const string Items = "\"OrderList\":[" +
             "{\"Index\":0,\"OrderSaleTotal\":0,\"IsCharge\":false,\"OrderLineTotal\":25.00,\"VatTypeNo\":1,\"StockDetailPrice\":\"\",\"Price\":12.50,\"PriceFactor\":1,\"Quantity\":2,\"QuantityTypeId\":1,\"StockName\":\"KOFTE\"}," +
             "{\"Index\":1,\"OrderSaleTotal\":1.00,\"IsCharge\":false,\"OrderLineTotal\":8.00,\"VatTypeNo\":1,\"StockDetailPrice\":\"\",\"Price\":8.00,\"PriceFactor\":1,\"Quantity\":1,\"QuantityTypeId\":1,\"StockName\":\"AYRAN\"}]";
 

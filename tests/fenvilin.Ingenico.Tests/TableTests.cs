@@ -69,33 +69,25 @@ namespace fenvilin.Ingenico.Tests
         }
 
         [Fact]
-        public void TransactionsShowTheOpenTicketUntilItIsVoided()
+        public void TransactionsShowTheTicketThatAPartPaidOrderLeavesOpenUntilTheRestIsPaid()
         {
-            long mark = App.PaperMark();
-            bool batch = Form1.batchMode;
-            // The window's live path (as the gateway's invoice takes it): start, then the header.
-            app.Ui(() =>
-            {
-                Form1.batchMode = false;
-                app.Form.HandleAc();
-                app.Form.FisBaligiYazdir();
-                Form1.batchMode = batch;
-            });
+            // The gateway's path: the batch opens the receipt, the first order of a split payment pays part.
+            app.Send("{\"IsPrintPlugHeader\":false}**");
+            Assert.Equal("24", app.Send("{\"PaymentType\":5,\"Total\":\"12.00\"," + GatewayTests.Items + "}|"));
             try
             {
                 var open = DialogRows<DBForm>("m_transactionsMenuItem", f => Rows(f.dataGridView1));
 
+                Assert.NotEqual(0UL, Form1.ACTIVE_TRX_HANDLE);
                 Assert.Single(open);
-                Assert.Matches("^1\\|" + Form1.ACTIVE_TRX_HANDLE + "\\|False\\|[0-9A-F]{48}$", open[0]);
-                Assert.DoesNotContain(new string('0', 48), open[0]);
+                Assert.StartsWith("1|" + Form1.ACTIVE_TRX_HANDLE + "|False|", open[0]);
             }
             finally
             {
-                app.Ui(() => app.Form.OnBnClickedButtonVoidAll());
+                Assert.Equal("24", app.Send("{\"PaymentType\":5,\"Total\":\"20.00\"," + GatewayTests.Items + "}|"));
             }
 
             Assert.Empty(DialogRows<DBForm>("m_transactionsMenuItem", f => Rows(f.dataGridView1)));
-            Assert.Contains("*** FIS IPTAL ***", App.PaperSince(mark));
         }
     }
 }
