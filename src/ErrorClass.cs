@@ -20,9 +20,9 @@ namespace fenvilin.Ingenico
            
             //Metodlardan gelen hata kodları, metin olarak log dosyasına kaydedilmiştir.Hata kodunun manasını görmek için log dosyasına bakınız.
             GMPSmartDLL.GetErrorMessage(errorCode, errorMessage);
-            GMP_Tools.SetEncoding(errorMessage).Replace("\0", string.Empty);
+            string errorText = GMP_Tools.SetEncoding(errorMessage).Replace("\0", string.Empty);
 
-            string StrErrString = GMP_Tools.SetEncoding(errorMessage);
+            string StrErrString = errorText;
 
             if (errorCode == 61468)
             {
@@ -73,6 +73,7 @@ namespace fenvilin.Ingenico
             {
                 StrErrString = "61440" + " Yazarkasa bağlantısı sağlanamadı! Lütfen ip kontrolü yapınız!";
             }
+            ErrorClass.errCls.label1.ResetForeColor();
             if (errorCode == 0)
             {
                 ErrorClass.errCls.label1.ForeColor= Color.Green;
@@ -109,7 +110,7 @@ namespace fenvilin.Ingenico
                     StreamWriter yazici = new StreamWriter("zenvofenIngenicolog.txt", true);
                    
                     yazici.WriteLine("HATA:" + now + "");
-                    yazici.WriteLine("Hata = 0x" + errorCode.ToString("X2").PadLeft(4, '0') + " : " + GMP_Tools.SetEncoding(errorMessage));
+                    yazici.WriteLine("Hata = 0x" + errorCode.ToString("X2").PadLeft(4, '0') + " : " + errorText);
 
                     yazici.Close();
                     break;

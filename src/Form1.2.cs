@@ -58,8 +58,8 @@ namespace fenvilin.Ingenico
                                     // Toplam Bilgileri Yazdirma
                                     ret = GMPSmartDLL.FP3_PrintTotalsAndPayments(CurrentInterface, GetTransactionHandle(CurrentInterface), 10000);
                                     // In every closing step, GMP_OK and 2080 let the sequence
-                                    // continue. Any other code reports error 32, reloads the
-                                    // ticket and retries the same step once. The result of the
+                                    // continue. Any other code is reported, the ticket is
+                                    // reloaded and the same step is retried once. The result of the
                                     // retry is not checked here.
                                     switch (ret)
                                     {
@@ -68,7 +68,7 @@ namespace fenvilin.Ingenico
                                         case 2080:
                                             break;
                                             default:
-                                            HandleErrorCode(32);
+                                            HandleErrorCode(ret);
                                             GetTicket();
                                             ret = GMPSmartDLL.FP3_PrintTotalsAndPayments(CurrentInterface, GetTransactionHandle(CurrentInterface), 10000);
                                             break;
@@ -89,7 +89,7 @@ namespace fenvilin.Ingenico
                                                                 GMPSmartDLL.CpuMsg_CaptionOdd |
                                                                 GMPSmartDLL.CpuMsg_SetDotMatrixFont);
                                             um[0].message = "Çek: " + model.DayNo;
-                                            um[0].len = (byte)model.DayNo.Length;
+                                            um[0].len = (byte)um[0].message.Length;
                                             userMessageCount++;
                                         }
                                         if (string.IsNullOrEmpty(model.PersonName) == false)
@@ -98,7 +98,7 @@ namespace fenvilin.Ingenico
                                                                 GMPSmartDLL.CpuMsg_CaptionOdd |
                                                                 GMPSmartDLL.CpuMsg_SetDotMatrixFont);
                                             um[1].message = "Ms: " + model.PersonName;
-                                            um[1].len = (byte)model.PersonName.Length;
+                                            um[1].len = (byte)um[1].message.Length;
                                             userMessageCount++;
                                         }
                                         if (string.IsNullOrEmpty(model.MasaNo) == false)
@@ -107,7 +107,7 @@ namespace fenvilin.Ingenico
                                                                 GMPSmartDLL.CpuMsg_CaptionOdd |
                                                                 GMPSmartDLL.CpuMsg_SetDotMatrixFont);
                                             um[2].message = "Masa: " + model.MasaNo;
-                                            um[2].len = (byte)model.MasaNo.Length;
+                                            um[2].len = (byte)um[2].message.Length;
                                             userMessageCount++;
                                         }
                                         if (string.IsNullOrEmpty(model.CellPhone1) == false)
@@ -126,7 +126,7 @@ namespace fenvilin.Ingenico
                                                                 GMPSmartDLL.CpuMsg_CaptionOdd |
                                                                 GMPSmartDLL.CpuMsg_SetDotMatrixFont);
                                             um[4].message = "Adres: " + model.PersonAddress;
-                                            um[4].len = (byte)model.PersonAddress.Length;
+                                            um[4].len = (byte)um[4].message.Length;
                                             userMessageCount++;
                                         }
                                         
@@ -157,7 +157,7 @@ namespace fenvilin.Ingenico
                                         case 2080:
                                             break;
                                             default:
-                                            HandleErrorCode(32);
+                                            HandleErrorCode(ret);
                                             GetTicket();
                                             ret = GMPSmartDLL.FP3_PrintBeforeMF(CurrentInterface, GetTransactionHandle(CurrentInterface), 10000);
                                             break;
@@ -181,7 +181,7 @@ namespace fenvilin.Ingenico
                                         case 2080:
                                             break;
                                         default:
-                                            HandleErrorCode(32);
+                                            HandleErrorCode(ret);
                                             GetTicket();
                                             ret = Json_GMPSmartDLL.FP3_PrintUserMessage(CurrentInterface, GetTransactionHandle(CurrentInterface), ref userMsg, (ushort)userMsg.Length, ref stTicket, 10000);
                                             break;
@@ -197,7 +197,7 @@ namespace fenvilin.Ingenico
                                         case 2080:
                                             break;
                                             default:
-                                            HandleErrorCode(32);
+                                            HandleErrorCode(ret);
                                             GetTicket();
                                             ret = GMPSmartDLL.FP3_PrintMF(CurrentInterface, GetTransactionHandle(CurrentInterface), 100000);
                                             break;
@@ -232,6 +232,7 @@ namespace fenvilin.Ingenico
                                 {
                                     message += string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.ErrorCode);
                                     message += string.Format(Environment.NewLine + "{0}({1})", stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorMsg, stTicket.stPayment[stTicket.totalNumberOfPayments - 1].stBankPayment.stPaymentErrMessage.AppErrorCode);
+                                    TransactionInfo(message);
                                 }
                             }
                             break;
@@ -634,13 +635,14 @@ namespace fenvilin.Ingenico
                         if ((stTaxRates[stDepartments[m_type - 1].u8TaxIndex].taxRate / 100 + stTaxRates[stDepartments[m_type - 1].u8TaxIndex].taxRate % 100) == 0)
                             GetReceiptOptionFlags(CurrentInterface);
                     }
-                    // Only the last item's result survives the loop, so the checks below see that
-                    // result alone.
+                    // The first item that fails stops the loop, so the checks below see its result.
                     for (int i = 0; i < itemList.Count; i++)
                     {
                         ST_ITEM itemInfo = itemList[i];
                         stTicket.SaleInfo[0] = new ST_SALEINFO();
                         retCode = Json_GMPSmartDLL.FP3_ItemSale(CurrentInterface, GetTransactionHandle(CurrentInterface), ref itemInfo, ref stTicket, 10000); // Siparisin Detay Item leri Ekleniyor.. (Department Uzerinden)
+                        if (retCode != GMPSmartDLL.GMP_OK)
+                            break;
 
                     }
                     // Code 2067 switches to an invoice only if the user confirms. On Cancel, the
@@ -814,7 +816,7 @@ namespace fenvilin.Ingenico
             retCode = Json_GMPSmartDLL.FP3_SetInvoice(CurrentInterface, GetTransactionHandle(CurrentInterface), ref stInvoice, ref stTicket, 10000);
 
             // Code 2341 from SetInvoice opens a new transaction, sets the option flags and retries
-            // SetInvoice once. The retry's result is overwritten by the header call below.
+            // SetInvoice once. A failure that remains is reported, and no invoice header is printed.
             if (retCode != GMPSmartDLL.GMP_OK && retCode == 2341)
             {
                 ulong transactionHandle = 0;
@@ -831,6 +833,11 @@ namespace fenvilin.Ingenico
                     HandleErrorCode(retCode);
                 }
                 retCode = Json_GMPSmartDLL.FP3_SetInvoice(CurrentInterface, GetTransactionHandle(CurrentInterface), ref stInvoice, ref stTicket, 10000);
+            }
+            if (retCode != GMPSmartDLL.GMP_OK)
+            {
+                HandleErrorCode(retCode);
+                return;
             }
 
             // The header result is reported whether or not it succeeds.

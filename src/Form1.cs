@@ -100,27 +100,42 @@ namespace fenvilin.Ingenico
         {
             try
             {
+                IPAddress ipAd = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0];
+                IPEndPoint localEndPoint = new IPEndPoint(ipAd, 11000);
+                Socket listener = new Socket(ipAd.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+
+                listener.Bind(localEndPoint);
+                listener.Listen(10);
+                // One message at a time reaches the device and the shared flags, whichever client sends it.
+                object messageLock = new object();
                 new Thread(delegate (object o) {
-                    IPAddress ipAd = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0];
-                    IPEndPoint localEndPoint = new IPEndPoint(ipAd, 11000);
-                    Socket listener = new Socket(ipAd.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-
-                    listener.Bind(localEndPoint);
-                    listener.Listen(10);
-
                     while (true)
                     {
                         Socket handler = listener.Accept();
+                        // Only this machine (the POS beside the gateway) may send orders.
+                        IPAddress remote = ((IPEndPoint)handler.RemoteEndPoint).Address;
+                        if (!IPAddress.IsLoopback(remote) && Array.IndexOf(Dns.GetHostAddresses(Dns.GetHostName()), remote) < 0)
+                        {
+                            handler.Close();
+                            continue;
+                        }
                         new Thread(delegate (object ox) {
                             String data = "";
                             while (true)
                             {
+                                bool locked = false;
                                 try
                                 {
                                     var bytes = new Byte[1024];
                                     int bytesRec = handler.Receive(bytes);
+                                    // The client closed its side before a whole message came.
+                                    if (bytesRec == 0)
+                                    {
+                                        break;
+                                    }
                                     Encoding GetEncoding1254 = Encoding.GetEncoding(1254);
                                     data += GetEncoding1254.GetString(bytes, 0, bytesRec);
+                                    Monitor.Enter(messageLock, ref locked);
                                     if (data.IndexOf("**-") > -1)
                                     {
                                         data = data.Substring(0, data.Length - 3);
@@ -212,7 +227,7 @@ namespace fenvilin.Ingenico
                                         {
                                             if (!IsPrintPlugHeader)
                                             {
-                                                if (Convert.ToDecimal(model.Total) + Convert.ToDecimal(model.DiscountTotal) > Convert.ToDecimal(Form1.limit))
+                                                if (Convert.ToDecimal(model.Total) + (String.IsNullOrEmpty(model.DiscountTotal) ? 0 : Convert.ToDecimal(model.DiscountTotal)) > Convert.ToDecimal(Form1.limit))
                                                 {
                                                     IsPrintPlugHeader = false;
                                                     retCode = "2067";
@@ -395,7 +410,15 @@ namespace fenvilin.Ingenico
                                     Form1.batchMode = true;
                                     break;
                                 }
+                                finally
+                                {
+                                    if (locked)
+                                    {
+                                        Monitor.Exit(messageLock);
+                                    }
+                                }
                             }
+                            handler.Close();
                         }).Start();
                     }
                 }).Start();
@@ -505,9 +528,9 @@ namespace fenvilin.Ingenico
                     index++;
                 }
             }
-            String dte1 = (Convert.ToDecimal(discountTotal) * 100).ToString();
             if (!String.IsNullOrEmpty(discountTotal) && Convert.ToDecimal(discountTotal) != 0)
             {
+                String dte1 = (Convert.ToDecimal(discountTotal) * 100).ToString();
                 ushort tmp = 65535;
                 ItemProc(tmp, dte1, 1, batchMode);
             }
@@ -750,7 +773,7 @@ namespace fenvilin.Ingenico
                                 break;
                             default:   // Error case, need to display error code to operator according to the error code numbers.You may perform extra actions
                                        // or you can only display the error code
-                                HandleErrorCode(32);
+                                HandleErrorCode(ret);
                                 GetTicket();
                                 ret = GMPSmartDLL.FP3_PrintTotalsAndPayments(CurrentInterface, GetTransactionHandle(CurrentInterface), 10 * 1000);
                                 break;
@@ -765,19 +788,19 @@ namespace fenvilin.Ingenico
                             {
                                 userMessages1[0].flag = (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.BOLD_OFF_SMALL_ON) | (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.ALIGNLEFT);
                                 userMessages1[0].message = "Çek: " + model.DayNo;
-                                userMessages1[0].len = (byte)model.DayNo.Length;
+                                userMessages1[0].len = (byte)userMessages1[0].message.Length;
                             }
                             if (!string.IsNullOrEmpty(model.PersonName))
                             {
                                 userMessages1[1].flag = (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.BOLD_OFF_SMALL_ON) | (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.ALIGNLEFT);
                                 userMessages1[1].message = "Ms: " + model.PersonName;
-                                userMessages1[1].len = (byte)model.PersonName.Length;
+                                userMessages1[1].len = (byte)userMessages1[1].message.Length;
                             }
                             if (!string.IsNullOrEmpty(model.MasaNo))
                             {
                                 userMessages1[2].flag = (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.BOLD_OFF_SMALL_ON) | (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.ALIGNLEFT);
                                 userMessages1[2].message = "Masa: " + model.MasaNo;
-                                userMessages1[2].len = (byte)model.MasaNo.Length;
+                                userMessages1[2].len = (byte)userMessages1[2].message.Length;
                             }
                             if (!string.IsNullOrEmpty(model.CellPhone1))
                             {
@@ -789,7 +812,7 @@ namespace fenvilin.Ingenico
                             {
                                 userMessages1[4].flag = (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.BOLD_OFF_SMALL_ON) | (uint)(ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.ALIGNLEFT);
                                 userMessages1[4].message = "Adres: " + model.PersonAddress;
-                                userMessages1[4].len = (byte)model.PersonAddress.Length;
+                                userMessages1[4].len = (byte)userMessages1[4].message.Length;
                             }
                             if (!string.IsNullOrEmpty(model.CellPhone2))
                             {
@@ -810,7 +833,7 @@ namespace fenvilin.Ingenico
                             case 2080:
                                 break;
                             default:   // Error case, need to display error code to operator according to the error code numbers.You may perform extra actions or you can only display error code
-                                HandleErrorCode(32);
+                                HandleErrorCode(ret);
                                 GetTicket();
                                 ret = GMPSmartDLL.FP3_PrintBeforeMF(CurrentInterface, GetTransactionHandle(CurrentInterface), 10 * 1000);
                                 break;
@@ -831,7 +854,7 @@ namespace fenvilin.Ingenico
                             case 2080:
                                 break;
                             default:   // Error case, need to display error code to operator according to the error code numbers.You may perform extra actions or you can only display error code
-                                HandleErrorCode(32);
+                                HandleErrorCode(ret);
                                 GetTicket();
                                 ret = Json_GMPSmartDLL.FP3_PrintUserMessage(CurrentInterface, GetTransactionHandle(CurrentInterface), ref userMessages, (ushort)userMessages.Length, ref stTicket, 10 * 1000);
                                 break;
@@ -845,7 +868,7 @@ namespace fenvilin.Ingenico
                             case 2080:
                                 break;
                             default:   // Error case, need to display error code to operator according to the error code numbers.You may perform extra actions or you can only display error code
-                                HandleErrorCode(32);
+                                HandleErrorCode(ret);
                                 GetTicket();
                                 ret = GMPSmartDLL.FP3_PrintMF(CurrentInterface, GetTransactionHandle(CurrentInterface), 100 * 1000);
                                 break;

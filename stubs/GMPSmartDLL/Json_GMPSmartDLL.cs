@@ -293,9 +293,11 @@ namespace Lib_GMPSmartDLL_Wrapper_v4
             if (ret == GMPSmartDLL.GMP_OK && messages != null)
             {
                 const uint center = (uint)ENUM_PRNT_MESSAGE_TO_RECEIPT_FLAG.ALIGNCENTER | GMPSmartDLL.CpuMsg_CenterAdjust;
+                // The device prints the first len characters of each message.
                 foreach (ST_USER_MESSAGE m in messages.Take(count).Where(m => m != null && !string.IsNullOrEmpty(m.message)))
                 {
-                    Device.Print(t, (m.flag & center) != 0 ? Device.Center(m.message) : m.message);
+                    string text = m.message.Substring(0, Math.Min(m.len, m.message.Length));
+                    Device.Print(t, (m.flag & center) != 0 ? Device.Center(text) : text);
                 }
             }
             Device.FillTicket(t, ref ticket);

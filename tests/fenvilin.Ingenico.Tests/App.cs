@@ -256,6 +256,18 @@ namespace fenvilin.Ingenico.Tests
             return Encoding.UTF8.GetString(all, (int)mark, all.Length - (int)mark);
         }
 
+        /// <summary>The window's log (a line per device call, and the errors): its length now, and what was written after it.</summary>
+        public static long LogMark()
+        {
+            return File.Exists("zenvofenIngenicolog.txt") ? new FileInfo("zenvofenIngenicolog.txt").Length : 0;
+        }
+
+        public static string LogSince(long mark)
+        {
+            byte[] all = File.ReadAllBytes("zenvofenIngenicolog.txt");
+            return Encoding.UTF8.GetString(all, (int)mark, all.Length - (int)mark);
+        }
+
         /// <summary>The lines of the transaction list (tabPage1).</summary>
         public string ListText()
         {
