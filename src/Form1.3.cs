@@ -195,8 +195,8 @@ namespace fenvilin.Ingenico
             notify_Icon.BalloonTipText = "DorvoRo Gateway";
             notify_Icon.BalloonTipIcon = ToolTipIcon.None;
             notify_Icon.ShowBalloonTip(2000);
-            // A new handler is attached on every minimize, so after n minimizes the double-click
-            // handler runs n times.
+            // The handler is taken off first, so that it stays attached once however often the window is minimized.
+            notify_Icon.MouseDoubleClick -= new MouseEventHandler(notifyIcon1_MouseDoubleClick);
             notify_Icon.MouseDoubleClick += new MouseEventHandler(notifyIcon1_MouseDoubleClick);
         }
 
@@ -342,7 +342,7 @@ namespace fenvilin.Ingenico
 
             do
             {
-                ret = Json_GMPSmartDLL.FP3_FunctionGetUniqueIdList(CurrentInterface, ref uniqueId, (ushort)(256 - usNumberOfCardsToSend), usNumberOfCardsToSend, ref cbTotalNumberOfCards, ref cbNumberOfCardsSent, 50000);
+                ret = Json_GMPSmartDLL.FP3_FunctionGetUniqueIdList(CurrentInterface, ref uniqueId, (ushort)uniqueId.Length, usNumberOfCardsToSend, ref cbTotalNumberOfCards, ref cbNumberOfCardsSent, 50000);
                 setFunctionCallLog("FP3_FunctionGetUniqueIdList", ret);
                 if (ret != 0)
                 {
@@ -870,10 +870,10 @@ namespace fenvilin.Ingenico
                 return;
 
             PassForm passForm = new PassForm();
-            passForm.ShowDialog();
+            if (passForm.ShowDialog() != DialogResult.OK)
+                return;
 
-            // The password comes from PassForm whatever way that dialog was closed. This call uses
-            // a longer timeout than the reads.
+            // This call uses a longer timeout than the reads.
             ret = Json_GMPSmartDLL.FP3_FunctionChangeTicketHeader(CurrentInterface, passForm.m_PASS, ref cbHeaderMax, ref cbUserIndex, ref ticketHeader, 100000 /*Timeout*/);
             setFunctionCallLog("FP3_FunctionChangeTicketHeader", ret);
             HandleErrorCode(ret);
@@ -886,13 +886,13 @@ namespace fenvilin.Ingenico
             uint ret = 0;
             ST_MODULE_USAGE_INFO eKUInfo = new ST_MODULE_USAGE_INFO();
 
-            // If this read fails, the error is reported and the display still runs with default
-            // values. The error is then reported a second time at the end.
+            // If this read fails, the error is reported and nothing is listed.
             ret = Json_GMPSmartDLL.FP3_FunctionModuleReadInfo(CurrentInterface, 0xDFEE76, ref eKUInfo, 10000);
             setFunctionCallLog("FP3_FunctionModuleReadInfo", ret);
             if (ret != 0)
             {
                 HandleErrorCode(ret);
+                return;
             }
 
             TransactionInfo(this.m_listTransaction, "EKU MODULE INFO (DEVICE)");

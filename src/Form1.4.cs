@@ -24,6 +24,7 @@ namespace fenvilin.Ingenico
             if (flag)
             {
                 HandleErrorCode(num);
+                return;
             }
             TransactionInfo(m_listTransaction, "FISCAL MODULE INFO (DEVICE)");
             TransactionInfo(m_listTransaction, "------------------------");
@@ -38,8 +39,6 @@ namespace fenvilin.Ingenico
             TransactionInfo(m_listTransaction, string.Format("  DATA FREE : {0} bytes", st_MODULE_USAGE_INFO.DataFreeArea));
             TransactionInfo(m_listTransaction, string.Format("  MAP USED:   {0} bytes", st_MODULE_USAGE_INFO.MapUsedArea));
             TransactionInfo(m_listTransaction, string.Format("  MAP FREE:   {0} bytes", st_MODULE_USAGE_INFO.MapFreeArea));
-            // HandleErrorCode is called again here even when line 30 already reported the same
-            // code, and the fields above are printed whether or not the read succeeded.
             HandleErrorCode(num);
         }
 
@@ -117,8 +116,8 @@ namespace fenvilin.Ingenico
             bool flag2 = num == 0U;
             if (flag2)
             {
-                // Base-2 text of the status byte, for example 5 gives "101".
-                string text = Convert.ToString(array[0], 2);
+                // Base-2 text of the status byte, one digit per state: 5 gives "101", 1 gives "001".
+                string text = Convert.ToString(array[0], 2).PadLeft(3, '0');
                 string[] array2 = new string[]
                 {
                     "FLIGHT_MODE",
@@ -130,10 +129,8 @@ namespace fenvilin.Ingenico
                 for (int i = 0; i < text.Length; i++)
                 {
                     // Reads the binary string from its rightmost character, so bit 0 maps to
-                    // FLIGHT_MODE, bit 1 to GPRS_CONNECTED and bit 2 to ETHERNET_CONNECTED.
-                    // Convert.ToString drops leading zeros, so high bits that are clear get no
-                    // line at all; a status byte of 0 yields only "FLIGHT_MODE = NO". A value with
-                    // more than three bits would run past the name array.
+                    // FLIGHT_MODE, bit 1 to GPRS_CONNECTED and bit 2 to ETHERNET_CONNECTED. A value
+                    // with more than three bits would run past the name array.
                     num3 = Convert.ToInt32(text.Substring(text.Length - 1 - i, 1));
                     int num4 = num3;
                     int num5 = num4;
@@ -159,10 +156,14 @@ namespace fenvilin.Ingenico
             byte[] array = new byte[24];
             num = GMPSmartDLL.FP3_FunctionCreateUniqueId(CurrentInterface, array, 10000);
             setFunctionCallLog("FP3_FunctionCreateUniqueId", num);
+            if (num != 0U)
+            {
+                HandleErrorCode(num);
+                return;
+            }
             string text = "";
             // Each of the 24 bytes becomes two uppercase hex digits, giving a 48-character
-            // identifier. The buffer is shown even when the call returned an error, and is then
-            // all zeros.
+            // identifier.
             for (int i = 0; i < 24; i++)
             {
                 text += array[i].ToString("X2");
@@ -175,9 +176,13 @@ namespace fenvilin.Ingenico
             string str = "";
             byte[] arr = new byte[100];
             short arrLen = 0;
-            // The return code is not checked. On failure arrLen stays 0, the string is empty and
-            // the limit shows as 0.
-            GMPSmartDLL.FP3_GetTlvData(CurrentInterface, 14675284, arr, (short)arr.Length, ref arrLen);
+            // A failed read is reported, and no limit is shown.
+            uint num = GMPSmartDLL.FP3_GetTlvData(CurrentInterface, 14675284, arr, (short)arr.Length, ref arrLen);
+            if (num != 0U)
+            {
+                HandleErrorCode(num);
+                return;
+            }
             ConvertBcdArrayToAsc(ref str, arr, (int)arrLen);
             str = str.TrimStart(new char[]
             {

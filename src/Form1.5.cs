@@ -109,9 +109,7 @@ namespace fenvilin.Ingenico
                                             MessageBox.Show("Lütfen UYGULAMA Seçiniz");
                                             return;
                                         }
-                                        // u16BKMId is compared to null through Equals. For a
-                                        // value-type field this comparison is false.
-                                        if ((paf.pstPaymentApplicationInfoSelected.u16BKMId).Equals(null))
+                                        if (paf.pstPaymentApplicationInfoSelected.u16BKMId == 0)
                                         {
                                             MessageBox.Show("UYGULAMA ID = 0");
                                             return;
@@ -119,8 +117,9 @@ namespace fenvilin.Ingenico
                                         // The application type chooses the flow. 9 lists loyalty
                                         // services and asks for a service, a provision id and a
                                         // payment type. 8 fixes typeOfPayment to 8. 10 asks for a
-                                        // payment type. Any other type still reaches the refund
-                                        // call with only the default request fields.
+                                        // payment type. 8 and 10 take the application's BKM id.
+                                        // Any other type still reaches the refund call with only
+                                        // the default request fields.
                                         if (paf.pstPaymentApplicationInfoSelected.AppType == 9)
                                         {
                                             // On input, ui8AppCount asks for 5 services.
@@ -135,6 +134,7 @@ namespace fenvilin.Ingenico
                                             if (rv != 0)
                                             {
                                                 HandleErrorCode(rv);
+                                                return;
                                             }
                                             else
                                             {
@@ -143,6 +143,7 @@ namespace fenvilin.Ingenico
                                                 if (ui8AppStartIndex == 0)
                                                 {
                                                     MessageBox.Show("ÖKC Üzerinde Servis Listesi Bulunamadı", "HATA", MessageBoxButtons.OK);
+                                                    return;
                                                 }
                                                 else
                                                 {
@@ -202,7 +203,7 @@ namespace fenvilin.Ingenico
                                             stPaymentRequest.typeOfPayment = 8;
                                             stPaymentRequest.payAmountCurrencyCode = u16AmountTransactionCurrencyCode;
                                             stPaymentRequest.payAmount = amountToPay;
-                                            stPaymentRequest.bankBkmId = paf.pstLoyaltyServiceInfoSelected.u16AppId;
+                                            stPaymentRequest.bankBkmId = paf.pstPaymentApplicationInfoSelected.u16BKMId;
                                         }
                                         else if (paf.pstPaymentApplicationInfoSelected.AppType == 10)
                                         {
@@ -223,7 +224,7 @@ namespace fenvilin.Ingenico
                                             stPaymentRequest.typeOfPayment = payTypeForm.m_paymentType;
                                             stPaymentRequest.payAmountCurrencyCode = u16AmountTransactionCurrencyCode;
                                             stPaymentRequest.payAmount = amountToPay;
-                                            stPaymentRequest.bankBkmId = paf.pstLoyaltyServiceInfoSelected.u16AppId;
+                                            stPaymentRequest.bankBkmId = paf.pstPaymentApplicationInfoSelected.u16BKMId;
                                         }
 
                                         // Every VAS refund call gets a timeout of 2 * 60 * 1000 =
@@ -336,19 +337,18 @@ namespace fenvilin.Ingenico
                                 }
 
                                 // A combined refund asks for the loyalty part separately. The text
-                                // is parsed before the dialog result is checked, so empty or
-                                // non-numeric text throws even when the user cancels.
+                                // is parsed once the dialog is confirmed.
                                 if (stPaymentRequest.subtypeOfPayment == (uint)PaymentMethodSubtypes.PAY_SUBTYPE_COMBINED)
                                 {
                                     gif = new GetInputForm("LOYALTY AMOUNT TO REFUND", "0", 2);
                                     dr = gif.ShowDialog();
 
-                                    stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
-
                                     if (dr != DialogResult.OK)
                                     {
                                         return;
                                     }
+
+                                    stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
                                 }
 
                                 // An instalment refund first sets the count to 1, then requires a
@@ -374,12 +374,12 @@ namespace fenvilin.Ingenico
 
                                     gif = new GetInputForm("LOYALTY AMOUNT TO REFUND", "0", 2);
                                     dr = gif.ShowDialog();
-                                    stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
 
                                     if (dr != DialogResult.OK)
                                     {
                                         return;
                                     }
+                                    stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
                                 }
 
                                 // Only sale and cancel-type subtypes open BankRefundParameters.
@@ -399,17 +399,21 @@ namespace fenvilin.Ingenico
                                     }
 
                                 // Since payAmount starts at 0, this prompt always appears on this
-                                // path. TryParse leaves 0 if the text is not a valid number.
+                                // path. Text that is not a number is refused.
                                 if (stPaymentRequest.payAmount == 0)
                                 {
                                                 gif = new GetInputForm("AMOUNT TO BE REFUNDED", "0", 2);
                                                 dr = gif.ShowDialog();
-                                                UInt32.TryParse (gif.textBox1.Text, out stPaymentRequest.payAmount);
 
                                                 if (dr != DialogResult.OK)
                                     {
                                         return;
                                     }
+                                                if (!UInt32.TryParse (gif.textBox1.Text, out stPaymentRequest.payAmount))
+                                                {
+                                                    MessageBox.Show("Check Input value...");
+                                                    return;
+                                                }
                                         }
 
 
@@ -420,24 +424,24 @@ namespace fenvilin.Ingenico
                                             {
                                                 gif = new GetInputForm("LOYALTY AMOUNT TO REFUND", "0", 2);
                                                 dr = gif.ShowDialog();
-                                                stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
 
                                                 if (dr != DialogResult.OK)
                                                 {
                                                     return;
                                                 }
+                                                stPaymentRequest.payAmountBonus = Convert.ToUInt32(gif.textBox1.Text);
                                             }
 
                                             if (brp._CurrencyCodeOfAmountToRefund && stPaymentRequest.payAmountCurrencyCode == 0)
                                             {
                                                 gif = new GetInputForm("CURRENCY CODE", "0", 2);
                                                 dr = gif.ShowDialog();
-                                                stPaymentRequest.payAmountCurrencyCode = Convert.ToUInt16(gif.textBox1.Text);
 
                                                 if (dr != DialogResult.OK)
                                                 {
                                                     return;
                                                 }
+                                                stPaymentRequest.payAmountCurrencyCode = Convert.ToUInt16(gif.textBox1.Text);
                                             }
 
                                             if (brp._RRN)
@@ -537,22 +541,24 @@ namespace fenvilin.Ingenico
                                                 {
                                                     return;
                                                 }
-                                                // After the user confirms, the count is parsed a
-                                                // second time with Convert, which throws on invalid
-                                                // text where the TryParse above did not.
-                                                stPaymentRequest.OrgTransData.NumberOfinstallments = Convert.ToUInt16(gif.textBox1.Text);
+                                                // After the user confirms, text that is not a count is refused.
+                                                if (!UInt16.TryParse(gif.textBox1.Text, out stPaymentRequest.OrgTransData.NumberOfinstallments))
+                                                {
+                                                    MessageBox.Show("Check Input value...");
+                                                    return;
+                                                }
                                             }
 
                                             if (brp._OriginalLoyaltyAmount)
                                             {
                                                 gif = new GetInputForm("ORG LOYALTY AMOUNT", "0", 2);
                                                 dr = gif.ShowDialog();
-                                                stPaymentRequest.OrgTransData.LoyaltyAmount = Convert.ToUInt32(gif.textBox1.Text);
 
                                         if (dr != DialogResult.OK)
                                                 {
                                                     return;
                                                 }
+                                                stPaymentRequest.OrgTransData.LoyaltyAmount = Convert.ToUInt32(gif.textBox1.Text);
                                             }
 
                                                 if (brp._OriginalTransactionDate)
@@ -643,9 +649,11 @@ namespace fenvilin.Ingenico
                                 return;
                             }
 
-                            // Unlike the refund case, pstPaymentApplicationInfoSelected is not
-                            // checked for null here, so confirming without choosing an application
-                            // throws.
+                            if (paf.pstPaymentApplicationInfoSelected == null)
+                            {
+                                MessageBox.Show("Select BANK first...");
+                                return;
+                            }
                             if ((paf.pstPaymentApplicationInfoSelected.u16BKMId).Equals(null))
                             {
                                 stPaymentRequest.bankBkmId = 0;
@@ -667,24 +675,21 @@ namespace fenvilin.Ingenico
 
                             gif = new GetInputForm("BATCH NO", "0", 2);
                             dr = gif.ShowDialog();
-                            // The batch and STAN numbers are parsed before the dialog result is
-                            // checked. Empty or non-numeric text throws, including on cancel.
-                            stPaymentRequest.batchNo = Convert.ToUInt32(gif.textBox1.Text);
-
-
+                            // The batch and STAN numbers are parsed once their dialog is confirmed.
                             if (dr != DialogResult.OK)
                             {
                                 return;
                             }
+                            stPaymentRequest.batchNo = Convert.ToUInt32(gif.textBox1.Text);
 
                             gif = new GetInputForm("STAN NO", "0", 2);
                             dr = gif.ShowDialog();
-                            stPaymentRequest.stanNo = Convert.ToUInt32(gif.textBox1.Text);
 
                             if (dr != DialogResult.OK)
                             {
                                 return;
                             }
+                            stPaymentRequest.stanNo = Convert.ToUInt32(gif.textBox1.Text);
 
                             stPaymentRequest.rawData = Encoding.Default.GetBytes("RawData from external application for the payment application");
                             stPaymentRequest.rawDataLen = (ushort)stPaymentRequest.rawData.Length;
@@ -710,15 +715,15 @@ namespace fenvilin.Ingenico
                             UInt16 pu16BkmId = 0;
                             UInt16 pu16BatchCount = 0;
 
-                            // The BKM ID entered selects which bank runs end-of-day. Parsing
-                            // happens before the cancel check, so invalid text throws.
+                            // The BKM ID entered selects which bank runs end-of-day. It is parsed
+                            // once the dialog is confirmed.
                             gif = new GetInputForm("BKM ID", "0", 2);
                             dr = gif.ShowDialog();
-                            pu16BkmId = Convert.ToUInt16(gif.textBox1.Text);
                             if (dr != DialogResult.OK)
                             {
                                 return;
                             }
+                            pu16BkmId = Convert.ToUInt16(gif.textBox1.Text);
 
                             // This buffer holds up to 24 bank responses. pu16BatchCount returns
                             // how many were filled. The results are not shown here.

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -26,18 +25,6 @@ namespace fenvilin.Ingenico.Tests
             app.Ui(() => ((RadioButton)box.Controls["m_rbFunction" + function.ToString("00")]).Checked = true);
             app.Ui(() => app.Get<Label>("label1").Text = "");
             app.Click("m_btnSendFunctionMessage", answers);
-        }
-
-        /// <summary>The window's call log (one line per device call): its length now, and what was written after it.</summary>
-        static long LogMark()
-        {
-            return File.Exists("zenvofenIngenicolog.txt") ? new FileInfo("zenvofenIngenicolog.txt").Length : 0;
-        }
-
-        static string LogSince(long mark)
-        {
-            byte[] all = File.ReadAllBytes("zenvofenIngenicolog.txt");
-            return System.Text.Encoding.UTF8.GetString(all, (int)mark, all.Length - (int)mark);
         }
 
         string Status()
@@ -79,23 +66,33 @@ namespace fenvilin.Ingenico.Tests
         [Fact]
         public void ReportWithAnEmptyPasswordIsNotSent()
         {
-            long mark = App.PaperMark(), log = LogMark();
+            long mark = App.PaperMark(), log = App.LogMark();
             Run(1, App.Ok<PassForm>());
             Run(2, App.Ok<PassForm>());
             Assert.Equal("", App.PaperSince(mark));
-            Assert.DoesNotContain("FP3_FunctionReports", LogSince(log));
+            Assert.DoesNotContain("FP3_FunctionReports", App.LogSince(log));
         }
 
         [Fact]
         public void CancelledDialogReturnsWithoutADeviceCall()
         {
-            long mark = App.PaperMark(), log = LogMark();
+            long mark = App.PaperMark(), log = App.LogMark();
             Run(22);
             Assert.Equal("", Status());
             Run(16);
             Assert.Equal("", Status());
+            // Cancelled with the box emptied: end-of-day BKM id, bank void batch number, combined refund loyalty amount.
+            Action<Form> emptied = f =>
+            {
+                ((GetInputForm)f).textBox1.Text = "";
+                f.DialogResult = DialogResult.Cancel;
+            };
+            Run(16, emptied);
+            Run(23, First, App.Ok<GetInputForm>(), emptied);
+            Run(22, First, App.Ok<BankAppParams>(), App.Ok<PaymentRefundForm>(f => f.listBox1.SelectedIndex = 1), emptied);
+            Assert.Equal("", Status());
             Assert.Equal("", App.PaperSince(mark));
-            Assert.DoesNotContain("FP3_FunctionBanking", LogSince(log));
+            Assert.DoesNotContain("FP3_FunctionBanking", App.LogSince(log));
         }
 
         [Fact]
@@ -123,6 +120,17 @@ namespace fenvilin.Ingenico.Tests
             string list = app.ListText();
             Assert.Contains("*** REFUND Response ***\nTutar                    : 1500", list);
             Assert.Contains("Bank Name                : GARANTI BBVA", list);
+
+            // An original instalment count that is not a number is refused, and nothing is refunded.
+            mark = App.PaperMark();
+            int count = app.Messages.Count;
+            Run(22, First, App.Ok<BankAppParams>(), App.Ok<PaymentRefundForm>(), App.Ok<BankRefundParameters>(f =>
+            {
+                f.checkBoxOriginalTransactionType.Checked = true;
+                f.checkBoxOriginalInstallmentCount.Checked = true;
+            }), App.Input("1500"), App.Input("2"), App.Input("iki"));
+            Assert.Equal("Check Input value...", app.MessageSince(count));
+            Assert.Equal("", App.PaperSince(mark));
         }
 
         [Fact]
@@ -144,6 +152,11 @@ namespace fenvilin.Ingenico.Tests
             string batch = Regex.Match(list, @"Batch No +: (\d+)").Groups[1].Value;
             string stan = Regex.Match(list, @"STAN +: (\d+)").Groups[1].Value;
             long mark = App.PaperMark();
+
+            int count = app.Messages.Count;
+            Run(23, App.Ok<PaymentAppForm>());
+            Assert.Equal("Select BANK first...", app.MessageSince(count));
+            Assert.Equal("", App.PaperSince(mark));
 
             Run(23, First, App.Ok<GetInputForm>(), App.Input(batch), App.Input(stan));
 
@@ -173,10 +186,10 @@ namespace fenvilin.Ingenico.Tests
             foreach (string call in new[] { "15FP3_FunctionOpenDrawer", "16FP3_FunctionBankingBatch", "17FP3_FunctionBankingParameter",
                 "18FP3_FunctionEcrParameter", "19FP3_FunctionNTP_Check", "20FP3_FunctionPaperEject" })
             {
-                long log = LogMark();
+                long log = App.LogMark();
                 Run(int.Parse(call.Substring(0, 2)), App.Input("0"));
                 Assert.Equal("HAZIR", Status());
-                Assert.Contains(call.Substring(2) + " = 0 ", LogSince(log));
+                Assert.Contains(call.Substring(2) + " = 0 ", App.LogSince(log));
             }
             Assert.Contains("BANKA GUN SONU", App.PaperSince(mark));
         }

@@ -114,7 +114,11 @@ namespace fenvilin.Ingenico.Tests
                 app.Click("flightModeToolStripMenuItem");
 
                 Assert.Equal(on ? "FlightMode OFF(Now)" : "FlightMode ON(Now)", app.Ui(() => item.Text));
-                Assert.Contains(on ? "FLIGHT_MODE = NO" : "FLIGHT_MODE = YES", MessageAfter("checkConnStatusToolStripMenuItem"));
+                string status = MessageAfter("checkConnStatusToolStripMenuItem");
+                Assert.Contains(on ? "FLIGHT_MODE = NO" : "FLIGHT_MODE = YES", status);
+                // Each state is listed, a clear bit as NO.
+                Assert.Contains(on ? "ETHERNET_CONNECTED = YES" : "ETHERNET_CONNECTED = NO", status);
+                Assert.Contains("GPRS_CONNECTED = NO", status);
             }
         }
 
@@ -148,11 +152,12 @@ namespace fenvilin.Ingenico.Tests
             Assert.Equal(old, ActiveProfile());
         }
 
+        // A null password cancels the password dialog.
         void SetHeaderName(string name, string password)
         {
             var answers = new List<Action<Form>> { App.Input(name) };
             answers.AddRange(Enumerable.Repeat(App.Ok<GetInputForm>(), 9));
-            answers.Add(App.Ok<PassForm>(f => f.textBoxPass.Text = password));
+            answers.Add(password == null ? (Action<Form>)(f => f.DialogResult = DialogResult.Cancel) : App.Ok<PassForm>(f => f.textBoxPass.Text = password));
             app.Click(Header, answers.ToArray());
         }
 
@@ -166,12 +171,16 @@ namespace fenvilin.Ingenico.Tests
             SetHeaderName(fresh, "1234");
             string refused = app.Ui(() => app.Get<Label>("label1").Text);
             string afterWrong = name();
+            long log = App.LogMark();
+            SetHeaderName(fresh, null);
+            string cancelled = App.LogSince(log);
             SetHeaderName(fresh, "0000");
             string afterRight = name();
             SetHeaderName(old, "0000");
 
             Assert.Equal("2317 Hatalı. İşlemi Tekrarlayın.", refused);
             Assert.Equal(old, afterWrong);
+            Assert.DoesNotContain("FP3_FunctionChangeTicketHeader", cancelled);
             Assert.StartsWith("Total Space to SET Ticket Header = 20\n", app.MessageSince(count));
             Assert.Equal(fresh, afterRight);
             Assert.Equal(old, name());

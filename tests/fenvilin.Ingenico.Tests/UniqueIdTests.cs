@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace fenvilin.Ingenico.Tests
@@ -36,6 +38,28 @@ namespace fenvilin.Ingenico.Tests
             Assert.Equal(before.Count + 1, after.Count);
             Assert.Matches(Hex48, after.Last());
             Assert.DoesNotContain(after.Last(), before);
+        }
+
+        [Fact]
+        public void ListPagesPastTheFirst256Ids()
+        {
+            // Voided receipts count too: 257 of them, straight on the device.
+            for (int i = 0; i < 257; i++)
+            {
+                ulong handle = 0;
+                GMPSmartDLL.FP3_Start(Form1.CurrentInterface, ref handle, false, new byte[24], 24, null, 0, null, 0, 1000);
+                GMPSmartDLL.FP3_TicketHeader(Form1.CurrentInterface, handle, TTicketType.TProcessSale, 1000);
+                GMPSmartDLL.FP3_Close(Form1.CurrentInterface, handle, 1000);
+            }
+            ushort total = 0, received = 0;
+            var none = new ST_UNIQUE_ID[0];
+            Json_GMPSmartDLL.FP3_FunctionGetUniqueIdList(Form1.CurrentInterface, ref none, 0, 0, ref total, ref received, 1000);
+
+            var listed = Task.Run(() => ListedIds());
+
+            Assert.True(listed.Wait(TimeSpan.FromSeconds(30)), "the list did not end");
+            Assert.Equal(total, listed.Result.Count);
+            Assert.Equal(total, listed.Result.Distinct().Count());
         }
 
         [Fact]
