@@ -381,7 +381,7 @@ namespace fenvilin.Ingenico
                 HandleErrorCode("FP3_GetTlvData", ret);
                 return;
             }
-            ConvertBcdArrayToAsc(ref str, arr, (int)arrLen);
+            ConvertBcdArrayToAsc(ref str, arr, arrLen);
             str = str.TrimStart('0');
             string lira = str.Length > 2 ? str.Substring(0, str.Length - 2) : "0";
             limit = decimal.Parse(lira, CultureInfo.InvariantCulture);
