@@ -23,7 +23,7 @@ namespace fenvilin.Ingenico
                     byte[] requestBuf = new Byte[1024];
                     int lenBuf = 0;
                     lenBuf = GMPSmartDLL.prepare_TicketHeader(requestBuf, requestBuf.Length, TTicketType.TYemekceki);
-                    AddIntoCommandBatch("prepare_TicketHeader", 0xFF8A89, requestBuf, lenBuf);
+                    AddIntoCommandBatch("prepare_TicketHeader", GMPSmartDLL.GMP_EXT_COMMAND, requestBuf, lenBuf);
                 }
                 else
                 {
@@ -32,7 +32,7 @@ namespace fenvilin.Ingenico
                     if (GetTransactionHandle(CurrentInterface) == 0)
                     {
                         ulong transactionHandle = 0;
-                        ret = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, GetUniqueIdByInterface(CurrentInterface), (byte)24, null, 0, null, 0, 10000);
+                        ret = GMPSmartDLL.FP3_Start(CurrentInterface, ref transactionHandle, isBackground, GetUniqueIdByInterface(CurrentInterface), 24, null, 0, null, 0, 10000);
                         // The handle is stored even when the start failed, before the return code
                         // is checked. Later calls then read whatever handle the start produced.
                         AddTrxHandles(CurrentInterface, transactionHandle, isBackground);
@@ -126,7 +126,7 @@ namespace fenvilin.Ingenico
                 byte[] requestBuf = new Byte[1024];
                 int lenBuf = 0;
                 lenBuf = GMPSmartDLL.prepare_VoidItem(requestBuf, requestBuf.Length, (ushort)(m_index - 1), (long)DivideQuantity, 0);
-                AddIntoCommandBatch("prepare_VoidItem", 0xFF8A89, requestBuf, lenBuf);
+                AddIntoCommandBatch("prepare_VoidItem", GMPSmartDLL.GMP_EXT_COMMAND, requestBuf, lenBuf);
             }
             else
             {
@@ -220,14 +220,14 @@ namespace fenvilin.Ingenico
         {
           InterfaceEditForm interfaceEditForm = new InterfaceEditForm();
           interfaceEditForm.CurrentInterface = Form1.CurrentInterface;
-          interfaceEditForm.ShowDialog((IWin32Window) this);
+          interfaceEditForm.ShowDialog(this);
           try
           {
             this.LoadInterfaces();
           }
           catch (Exception ex)
           {
-            int num = (int) MessageBox.Show((IWin32Window) this, "Yükleme Hatası : " + ex.Message);
+            MessageBox.Show(this, "Yükleme Hatası : " + ex.Message);
           }
         }
 
@@ -320,11 +320,10 @@ namespace fenvilin.Ingenico
         }
 
         /// <summary>
-        /// Reads the unique-id list in pages into a 256-slot buffer. Each call asks for the slots
-        /// still free and passes the count already received as the offset. With a total of 300 and
-        /// 256 per call, the second call would ask for 0. The loop stops on the first error, or
-        /// once the offset reaches the total the device reports. A total of 0 ends it after one
-        /// call.
+        /// Reads the unique-id list in pages into a 256-slot buffer. Each call asks for a full page
+        /// of 256 and passes the count already received as the offset, so a total of 300 takes two
+        /// calls. The loop stops on the first error, or once the offset reaches the total the
+        /// device reports. A total of 0 ends it after one call.
         /// </summary>
         private void m_setUniqueIDMenuItem_Click(object sender, EventArgs e)
         {
@@ -357,8 +356,7 @@ namespace fenvilin.Ingenico
                         string item_uniqueid = "";
                         for (int j = 0; j < 24; j++)
                             item_uniqueid += uniqueId[c].uniqueId[j].ToString("X2");
-                        ListViewItem m_list = new ListViewItem(item_uniqueid);
-                        m_lstUniqueID.Items.Add(m_list.Text);
+                        m_lstUniqueID.Items.Add(item_uniqueid);
                     }
                     usNumberOfCardsToSend += cbNumberOfCardsSent;
                 }
@@ -547,7 +545,7 @@ namespace fenvilin.Ingenico
           // being shown.
           if (currencyProfileForm.retcode == 0)
           {
-            int num = (int) currencyProfileForm.ShowDialog();
+            currencyProfileForm.ShowDialog();
           }
           else
             currencyProfileForm.Dispose();
@@ -602,7 +600,7 @@ namespace fenvilin.Ingenico
             HandleErrorCode(ret);
 
             var getInputForm = new GetInputForm("Set Standby Time : Current VAL = " + ConvertByteArrayToString(tlvValue, cbTlvValue), inputVal, 2);
-            DialogResult dresult = getInputForm.ShowDialog();
+            getInputForm.ShowDialog();
 
             inputVal = getInputForm.textBox1.Text;
 
@@ -649,8 +647,7 @@ namespace fenvilin.Ingenico
                 byte[] setVal = new byte[6];
                 ConvertStringToHexArray(inputVal.PadLeft(12, '0'), ref setVal, 6);
 
-                short cbTlvSetValue = (short)6;
-                ret = GMPSmartDLL.FP3_SetTlvData(CurrentInterface, 0xDFED54, setVal, (ushort)cbTlvSetValue);
+                ret = GMPSmartDLL.FP3_SetTlvData(CurrentInterface, 0xDFED54, setVal, (ushort)setVal.Length);
                 setFunctionCallLog("FP3_SetTlvData", ret);
                 HandleErrorCode(ret);
             }
@@ -674,7 +671,7 @@ namespace fenvilin.Ingenico
             HandleErrorCode(ret);
 
             var getInputForm = new GetInputForm("1:ETH, 2:GPRS, 3:ETH_GPRS #Current :" + ConvertByteArrayToString(tlvValue, cbTlvValue), inputVal, 2);
-            DialogResult dresult = getInputForm.ShowDialog();
+            getInputForm.ShowDialog();
 
             inputVal = getInputForm.textBox1.Text;
 

@@ -35,7 +35,7 @@ namespace fenvilin.Ingenico
                     string message = "";
                     ret = Json_GMPSmartDLL.FP3_Payment(CurrentInterface, GetTransactionHandle(CurrentInterface), ref stPaymentRequest[0], ref stTicket, 90000);
                     uint amount = stTicket.TotalReceiptAmount + stTicket.KatkiPayiAmount;
-                    fNo = (ushort)stTicket.FNo;
+                    fNo = stTicket.FNo;
                     switch (ret)
                     {
                         case GMPSmartDLL.GMP_OK:
@@ -240,7 +240,7 @@ namespace fenvilin.Ingenico
                     HandleErrorCode(ret);
                 }
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 // Any exception returns the current RetCode field instead of a device result.
                 ret = RetCode;
@@ -397,7 +397,6 @@ namespace fenvilin.Ingenico
         }
         public void FisBaligiYazdir()
         {
-            int nodeInx = 1;
             uint retValue = 0;
 
             if(batchMode == true)
@@ -405,7 +404,7 @@ namespace fenvilin.Ingenico
                 byte[] BUFFER = new byte[1024];
                 int BUFFER_LEN = 0;
 
-                BUFFER_LEN = GMPSmartDLL.prepare_TicketHeader(BUFFER, BUFFER.Length, (TTicketType)nodeInx);
+                BUFFER_LEN = GMPSmartDLL.prepare_TicketHeader(BUFFER, BUFFER.Length, TTicketType.TProcessSale);
                 AddIntoCommandBatch("prepare_TicketHeader", GMPSmartDLL.GMP_EXT_COMMAND, BUFFER, BUFFER_LEN);
             }
             else
@@ -415,7 +414,7 @@ namespace fenvilin.Ingenico
                 {
                     return;
                 }
-                retValue = GMPSmartDLL.FP3_TicketHeader(CurrentInterface, GetTransactionHandle(CurrentInterface), (TTicketType)nodeInx, 10000);
+                retValue = GMPSmartDLL.FP3_TicketHeader(CurrentInterface, GetTransactionHandle(CurrentInterface), TTicketType.TProcessSale, 10000);
             }
             HandleErrorCode(retValue);
         }
@@ -548,7 +547,7 @@ namespace fenvilin.Ingenico
             {
                 if (list[i].OrderLineTotal != 0)
                 {
-                    m_type = (int)list[i].VatTypeNo;
+                    m_type = list[i].VatTypeNo;
 
                     // An empty deposit string counts as 0. A null or non-numeric value throws.
                     decimal lineDeposit = list[i].StockDetailPrice != "" ? Convert.ToDecimal(list[i].StockDetailPrice) : 0;
@@ -556,11 +555,11 @@ namespace fenvilin.Ingenico
                     // quantity. For example, with price 12.50, factor 1, deposit 2 and quantity 4,
                     // the result is 1250 + 50 = 1300. Quantity must be non-zero, because the
                     // decimal division is done even when the deposit is 0.
-                    decimal m_StockTotalPrice = (Convert.ToDecimal(list[i].Price) * list[i].PriceFactor)  * 100 + ((Convert.ToDecimal(lineDeposit)) / Convert.ToDecimal(list[i].Quantity)) * 100;
+                    decimal m_StockTotalPrice = (list[i].Price * list[i].PriceFactor)  * 100 + (lineDeposit / list[i].Quantity) * 100;
                     // The quantity in thousandths, rounded half away from zero. For example,
                     // 1.2345 becomes 1235.
                     double m_UnitCount = Math.Round(((Convert.ToDouble(list[i].Quantity) * 1000)), 0, MidpointRounding.AwayFromZero);
-                    if (Convert.ToDecimal(m_StockTotalPrice) != 0)
+                    if (m_StockTotalPrice != 0)
                     {
                         ST_ITEM itemInfo = new ST_ITEM();
 

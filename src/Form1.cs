@@ -168,8 +168,7 @@ namespace fenvilin.Ingenico
                                         uint retType = 0;
                                         string getCashRegisterInit = "";
                                         batchMode = true;
-                                        IngenicoPayModel model = new IngenicoPayModel();
-                                        model = JsonConvert.DeserializeObject<IngenicoPayModel>(data);
+                                        IngenicoPayModel model = JsonConvert.DeserializeObject<IngenicoPayModel>(data);
 
                                         if (model.IsInvoice)
                                         {
@@ -202,7 +201,7 @@ namespace fenvilin.Ingenico
                                                             model.EPaymentType2 = (ulong)EPayment.PAYMENT_SODEXO_SODEXO;
                                                         }
 
-                                                        retType = SetPayment(false, model.Total, (ulong)model.EPaymentType2, model);
+                                                        retType = SetPayment(false, model.Total, model.EPaymentType2, model);
                                                     }
                                                 }
                                             }
@@ -227,7 +226,7 @@ namespace fenvilin.Ingenico
                                         {
                                             if (!IsPrintPlugHeader)
                                             {
-                                                if (Convert.ToDecimal(model.Total) + (String.IsNullOrEmpty(model.DiscountTotal) ? 0 : Convert.ToDecimal(model.DiscountTotal)) > Convert.ToDecimal(Form1.limit))
+                                                if (Convert.ToDecimal(model.Total) + (String.IsNullOrEmpty(model.DiscountTotal) ? 0 : Convert.ToDecimal(model.DiscountTotal)) > Form1.limit)
                                                 {
                                                     IsPrintPlugHeader = false;
                                                     retCode = "2067";
@@ -287,7 +286,7 @@ namespace fenvilin.Ingenico
                                                                     model.EPaymentType2 = (ulong)EPayment.PAYMENT_SODEXO_SODEXO;
                                                                 }
 
-                                                                retType = SetPayment(false, model.Total, (ulong)model.EPaymentType2, model);
+                                                                retType = SetPayment(false, model.Total, model.EPaymentType2, model);
                                                             }
                                                         }
                                                     }
@@ -522,7 +521,6 @@ namespace fenvilin.Ingenico
                 if (item.OrderSaleTotal != 0 && item.IsCharge == false)
                 {
                     String itemEPTotal = (item.OrderSaleTotal * 100).ToString();
-                    short index2 = Convert.ToInt16(item.Index);
                     ItemProc((ushort)(item.Index + 1), itemEPTotal, item.Index + 1, batchMode);
                     totalOrder = totalOrder + item.OrderSaleTotal;
                     index++;
@@ -531,8 +529,7 @@ namespace fenvilin.Ingenico
             if (!String.IsNullOrEmpty(discountTotal) && Convert.ToDecimal(discountTotal) != 0)
             {
                 String dte1 = (Convert.ToDecimal(discountTotal) * 100).ToString();
-                ushort tmp = 65535;
-                ItemProc(tmp, dte1, 1, batchMode);
+                ItemProc(GMPSmartDLL.TOTAL_ITEM_NO, dte1, 1, batchMode);
             }
 
             return totalOrder;
@@ -701,7 +698,7 @@ namespace fenvilin.Ingenico
                 int serializedPaymentLength = 0;
 
                 serializedPaymentLength = Json_GMPSmartDLL.prepare_Payment(serializedPayment, serializedPayment.Length, ref stPaymentRequest[0]);
-                AddIntoCommandBatch("prepare_Payment", 0xFF8A89, serializedPayment, serializedPaymentLength);
+                AddIntoCommandBatch("prepare_Payment", GMPSmartDLL.GMP_EXT_COMMAND, serializedPayment, serializedPaymentLength);
                 return DLL_RETCODE_SUCCESS;
             }
 
