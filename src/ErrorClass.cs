@@ -8,7 +8,7 @@ namespace fenvilin.Ingenico
     public class ErrorClass
     {
 
-        public static Form1 errCls;
+        public static Form1 errorForm;
 
         /// <summary>
         /// Bu fonksiyon hataları yaratır / ekrana yazar / dosyalara yazar.
@@ -73,14 +73,14 @@ namespace fenvilin.Ingenico
             {
                 StrErrString = "61440" + " Yazarkasa bağlantısı sağlanamadı! Lütfen ip kontrolü yapınız!";
             }
-            ErrorClass.errCls.label1.ResetForeColor();
+            ErrorClass.errorForm.label1.ResetForeColor();
             if (errorCode == 0)
             {
-                ErrorClass.errCls.label1.ForeColor= Color.Green;
+                ErrorClass.errorForm.label1.ForeColor= Color.Green;
                 StrErrString = "HAZIR";
             }
 
-            ErrorClass.errCls.label1.Text = StrErrString;
+            ErrorClass.errorForm.label1.Text = StrErrString;
 
             if ((errorCode == 2086) || (errorCode == 2085))
             {

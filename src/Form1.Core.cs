@@ -56,7 +56,7 @@ namespace fenvilin.Ingenico
         public Form1()
         {
             InitializeComponent();
-            ErrorClass.errCls = this;
+            ErrorClass.errorForm = this;
             instance = this;
         }
 

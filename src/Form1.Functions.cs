@@ -727,11 +727,11 @@ namespace fenvilin.Ingenico
 
                             // This buffer holds up to 24 bank responses. pu16BatchCount returns
                             // how many were filled. The results are not shown here.
-                            var apstMultipeBankResponsePoints
+                            var apstMultipleBankResponses
                                 = new ST_MULTIPLE_BANK_RESPONSE[24];
 
                             rv = Json_GMPSmartDLL.FP3_FunctionBankingBatch(CurrentInterface, pu16BkmId, ref pu16BatchCount,
-                                ref apstMultipeBankResponsePoints, 2 * 60 * 1000);
+                                ref apstMultipleBankResponses, 2 * 60 * 1000);
                             setFunctionCallLog("FP3_FunctionBankingBatch", rv);
 
                             break;

@@ -328,20 +328,20 @@ namespace fenvilin.Ingenico
         private void m_setUniqueIDMenuItem_Click(object sender, EventArgs e)
         {
             uint ret;
-            ushort cbTotalNumberOfCards = 0;
-            ushort cbNumberOfCardsSent = 0;
-            ushort usNumberOfCardsToSend = 0;
+            ushort cbTotalNumberOfIds = 0;
+            ushort cbNumberOfIdsSent = 0;
+            ushort usNumberOfIdsRead = 0;
             ST_UNIQUE_ID[] uniqueId = new ST_UNIQUE_ID[256];
 
             m_lstUniqueID.Items.Clear();
 
             for (int i = 0; i < uniqueId.Length; i++)
                 uniqueId[i] = new ST_UNIQUE_ID();
-            usNumberOfCardsToSend = 0;
+            usNumberOfIdsRead = 0;
 
             do
             {
-                ret = Json_GMPSmartDLL.FP3_FunctionGetUniqueIdList(CurrentInterface, ref uniqueId, (ushort)uniqueId.Length, usNumberOfCardsToSend, ref cbTotalNumberOfCards, ref cbNumberOfCardsSent, 50000);
+                ret = Json_GMPSmartDLL.FP3_FunctionGetUniqueIdList(CurrentInterface, ref uniqueId, (ushort)uniqueId.Length, usNumberOfIdsRead, ref cbTotalNumberOfIds, ref cbNumberOfIdsSent, 50000);
                 setFunctionCallLog("FP3_FunctionGetUniqueIdList", ret);
                 if (ret != 0)
                 {
@@ -349,19 +349,19 @@ namespace fenvilin.Ingenico
                 }
                 else
                 {
-                    // Only the first cbNumberOfCardsSent slots of this page are read, each shown
+                    // Only the first cbNumberOfIdsSent slots of this page are read, each shown
                     // as 24 bytes in hex, so 48 characters.
-                    for (int c = 0; c < cbNumberOfCardsSent; c++)
+                    for (int c = 0; c < cbNumberOfIdsSent; c++)
                     {
                         string item_uniqueid = "";
                         for (int j = 0; j < 24; j++)
                             item_uniqueid += uniqueId[c].uniqueId[j].ToString("X2");
                         m_lstUniqueID.Items.Add(item_uniqueid);
                     }
-                    usNumberOfCardsToSend += cbNumberOfCardsSent;
+                    usNumberOfIdsRead += cbNumberOfIdsSent;
                 }
 
-            } while (usNumberOfCardsToSend < cbTotalNumberOfCards);
+            } while (usNumberOfIdsRead < cbTotalNumberOfIds);
 
             HandleErrorCode(ret);
         }

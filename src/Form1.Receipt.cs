@@ -936,12 +936,12 @@ namespace fenvilin.Ingenico
         }
         public int GetBatchCommand(byte[] sendBuffer)
         {
-            int m_list_stock_count = m_listBatchCommand.Items.Count;
+            int batchCommandCount = m_listBatchCommand.Items.Count;
             uint preCommand = 0;
             int sendBufferLength = 0;
             byte[] byteArr = new byte[16384];
             ushort byteArr_len = 0;
-            for (int i = 0; i < m_list_stock_count; i++)
+            for (int i = 0; i < batchCommandCount; i++)
             {
                 byte[] BUFFER = new byte[1024];
                 int BUFFER_LEN = 0;

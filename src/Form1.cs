@@ -133,8 +133,8 @@ namespace fenvilin.Ingenico
                                     {
                                         break;
                                     }
-                                    Encoding GetEncoding1254 = Encoding.GetEncoding(1254);
-                                    data += GetEncoding1254.GetString(bytes, 0, bytesRec);
+                                    Encoding encoding1254 = Encoding.GetEncoding(1254);
+                                    data += encoding1254.GetString(bytes, 0, bytesRec);
                                     Monitor.Enter(messageLock, ref locked);
                                     if (data.IndexOf("**-") > -1)
                                     {
@@ -166,7 +166,7 @@ namespace fenvilin.Ingenico
                                         logFile.Close();
                                         String retCode = "";
                                         uint retType = 0;
-                                        string getCashRegisterInit = "";
+                                        string serialNumber = "";
                                         batchMode = true;
                                         IngenicoPayModel model = JsonConvert.DeserializeObject<IngenicoPayModel>(data);
 
@@ -178,7 +178,7 @@ namespace fenvilin.Ingenico
                                                 batchMode = false;
                                                 HandleAc();
                                                 setInvoice(ETotal, model.TaxNumber, model.PlugNo);
-                                                DepartmentSaleV2(false, getCashRegisterInit, model.OrderList);
+                                                DepartmentSaleV2(false, serialNumber, model.OrderList);
                                                 MinusDecInc(model.OrderList, model.Total, model.DiscountTotal, false);
                                                 IsPrintPlugHeader = true;
                                             }
@@ -190,7 +190,7 @@ namespace fenvilin.Ingenico
                                             {
                                                 if (!string.IsNullOrEmpty(model.BankIngencio) && model.BankIngencio != "52613")
                                                 {
-                                                    retType = CrediCart(model.BankIngencio, model.Total, model);
+                                                    retType = CreditCard(model.BankIngencio, model.Total, model);
                                                 }
                                                 else
                                                 {
@@ -246,13 +246,13 @@ namespace fenvilin.Ingenico
                                                 }
                                                 FlagAc();
 
-                                                DepartmentSaleV2(true, getCashRegisterInit, model.OrderList);
+                                                DepartmentSaleV2(true, serialNumber, model.OrderList);
                                                 MinusDecInc(model.OrderList, model.Total, model.DiscountTotal, true);
                                                 ToplamYazdir();
                                                 MFOnceYazdir();
                                                 MFYazdir();
                                                 HandleKapat();
-                                                retType = ProcessBatchCommand(getCashRegisterInit);
+                                                retType = ProcessBatchCommand(serialNumber);
                                                 if (retType == 0x7E5 || retType == 0 || retType == 0x90D)
                                                 {
                                                     IsPrintPlugHeader = true;
@@ -269,13 +269,13 @@ namespace fenvilin.Ingenico
                                                 {
                                                     if (!string.IsNullOrEmpty(model.BankIngencio) && string.IsNullOrEmpty(model.YemekCekiType))
                                                     {
-                                                        retType = CrediCart(model.BankIngencio, model.Total, model);
+                                                        retType = CreditCard(model.BankIngencio, model.Total, model);
                                                     }
                                                     else
                                                     {
                                                         if (!String.IsNullOrEmpty(model.YemekCekiType))
                                                         {
-                                                            retType = yemekCekiType(model.YemekCekiType, model.Total, model);
+                                                            retType = PayYemekCeki(model.YemekCekiType, model.Total, model);
                                                         }
                                                         else
                                                         {
@@ -440,7 +440,7 @@ namespace fenvilin.Ingenico
             ClearTransactionUniqueId(CurrentInterface);
         }
 
-        uint yemekCekiType(String payType, String totalx, IngenicoPayModel model)
+        uint PayYemekCeki(String payType, String totalx, IngenicoPayModel model)
         {
 
             uint amount = 0;
@@ -528,8 +528,8 @@ namespace fenvilin.Ingenico
             }
             if (!String.IsNullOrEmpty(discountTotal) && Convert.ToDecimal(discountTotal) != 0)
             {
-                String dte1 = (Convert.ToDecimal(discountTotal) * 100).ToString();
-                ItemProc(GMPSmartDLL.TOTAL_ITEM_NO, dte1, 1, batchMode);
+                String discountEPTotal = (Convert.ToDecimal(discountTotal) * 100).ToString();
+                ItemProc(GMPSmartDLL.TOTAL_ITEM_NO, discountEPTotal, 1, batchMode);
             }
 
             return totalOrder;
@@ -558,7 +558,7 @@ namespace fenvilin.Ingenico
             return GetPaymentIngenicoProcess(vStPaymentRequest, 1, batchMode, model);
         }
 
-        public uint CrediCart(String ingenicoBankId, String totalx, IngenicoPayModel model)
+        public uint CreditCard(String ingenicoBankId, String totalx, IngenicoPayModel model)
         {
             uint amount = 0;
             String EPamount = ((Convert.ToDecimal(totalx) * 100).ToString());
