@@ -51,7 +51,7 @@ namespace fenvilin.Ingenico
             int functionFlag = 0;
             foreach (var v in groupBox8.Controls)
             {
-                RadioButton rb = (RadioButton)(object)(Control)v;
+                RadioButton rb = (RadioButton)v;
                 // If several buttons are checked, the last one in control order wins. If none is
                 // checked, the flag stays 0.
                 if (rb.Checked)

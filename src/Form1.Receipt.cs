@@ -601,8 +601,7 @@ namespace fenvilin.Ingenico
                         {
                             byte[] BUFFER = new byte[1024];
                             int BUFFER_LEN = 0;
-                            ST_ITEM ITEM = itemInfo;
-                            BUFFER_LEN = Json_GMPSmartDLL.prepare_ItemSale(BUFFER, BUFFER.Length, ref ITEM);
+                            BUFFER_LEN = Json_GMPSmartDLL.prepare_ItemSale(BUFFER, BUFFER.Length, ref itemInfo);
                             AddIntoCommandBatch("prepare_ItemSale", GMPSmartDLL.GMP_EXT_COMMAND, BUFFER, BUFFER_LEN);
 
                             // In batch mode the queue is sent after list indices 21, 41, 61, 81
@@ -1019,17 +1018,17 @@ namespace fenvilin.Ingenico
         /// The batchMode parameter hides the field of the same name. Unless a caller passes false,
         /// the discount is queued rather than sent.
         /// </summary>
-        public void ItemProc(ushort m_itemNo, string changedAmoun, int m_type, bool batchMode = true)
+        public void ItemProc(ushort m_itemNo, string changedAmount, int m_type, bool batchMode = true)
         {
             uint retValue = 61451;
             ST_TICKET stTicket = new ST_TICKET();
             // An empty amount is rejected with a prompt before getAmount runs.
-            if (changedAmoun == "")
+            if (changedAmount == "")
             {
                 MessageBox.Show("Lütfen Bir Oran veya Tutar Girin...");
                 return;
             }
-            int m_Value = getAmount(changedAmoun);
+            int m_Value = getAmount(changedAmount);
 
             // Item numbers come in counted from 1 and are sent counted from 0. TOTAL_ITEM_NO is
             // passed unchanged.
